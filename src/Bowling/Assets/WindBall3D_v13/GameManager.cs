@@ -35,7 +35,6 @@ public class GameManager : MonoBehaviour
 
   public static void EndGame()
   {
-    IsHighScore();
     GoogleAds.DisplayAd();
     LoadLevel("03a_GameOver");
   }

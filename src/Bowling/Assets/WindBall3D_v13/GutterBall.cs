@@ -11,7 +11,7 @@ public class GutterBall : MonoBehaviour
     bowlMaster = FindObjectOfType<BowlMaster>();
   }
 
-  public void OnColliderEnter(Collider col)
+  public void OnTriggerEnter(Collider col)
   {
     if (col.gameObject.GetComponent<BowlingBall>())
     {
