@@ -9,7 +9,7 @@ namespace UnityEngine.SceneManagement
 {
   public record struct Scene(string name, int buildIndex);
 
-  public enum LoadSceneMode { Single, Additive }
+  public enum LoadSceneMode { Single }
 
   public static class SceneManager
   {
