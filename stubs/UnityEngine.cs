@@ -196,10 +196,27 @@ namespace UnityEngine
       }
     }
 
-    public void Translate(Vector3 translation)
+    //Along the object's own axes, as its rotation turns them, unless told the world's
+    public void Translate(Vector3 translation, Space relativeTo = Space.Self)
     {
+      if (relativeTo == Space.Self)
+        translation = Turn(translation, rotation.eulerAngles * (MathF.PI / 180));
       position += translation;
     }
+
+    //Turns the vector about z, then x, then y, by the angles in radians
+    static Vector3 Turn(Vector3 v, Vector3 a)
+    {
+      v = new Vector3(v.x * MathF.Cos(a.z) - v.y * MathF.Sin(a.z), v.x * MathF.Sin(a.z) + v.y * MathF.Cos(a.z), v.z);
+      v = new Vector3(v.x, v.y * MathF.Cos(a.x) - v.z * MathF.Sin(a.x), v.y * MathF.Sin(a.x) + v.z * MathF.Cos(a.x));
+      return new Vector3(v.x * MathF.Cos(a.y) + v.z * MathF.Sin(a.y), v.y, v.z * MathF.Cos(a.y) - v.x * MathF.Sin(a.y));
+    }
+  }
+
+  public enum Space
+  {
+    World,
+    Self
   }
 
   public record struct Vector3(float x, float y, float z)
@@ -384,7 +401,7 @@ namespace UnityEngine
         m.Message("Start");
       }
       foreach (Rigidbody body in Object.FindObjectsOfType<Rigidbody>())
-        body.transform.Translate(body.velocity * Time.deltaTime);
+        body.transform.Translate(body.velocity * Time.deltaTime, Space.World);
       foreach (MonoBehaviour m in behaviours)
         if (m && m.gameObject.activeInHierarchy)
           m.Message("Update");

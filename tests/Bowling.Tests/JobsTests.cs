@@ -140,8 +140,11 @@ public class JobsTests
   {
     StartGame();
     Host.Swipe(0, 100, 1, 5);
+    //Sideways along the lane, however the rolling ball has turned
+    Ball.rotation = Quaternion.Euler(30, 90, 0);
     Host.Run("mouse 1");
     Assert.True(Ball.position.x > 0);
+    Assert.Equal(0, Ball.position.y, 3);
     Host.Run("mouse 0");
     Host.Run("mouse 0");
     Assert.True(Ball.position.x < 0);
@@ -156,6 +159,18 @@ public class JobsTests
     Assert.Equal("3", display.text);
     Assert.Equal(Color.green, display.color);
     Assert.Equal("7", Find<ScoreDisplay>().rollTexts[0].text);
+
+    //Pins still sliding are counted only once they stand still
+    Host.Swipe(0, 100, 1, 2);
+    Pin[] pins = Object.FindObjectsOfType<Pin>();
+    foreach (Pin pin in pins)
+      pin.GetComponent<Rigidbody>().velocity = new Vector3(0, 0, 2);
+    Host.Run("wait 8");
+    Assert.Equal("", Find<ScoreDisplay>().rollTexts[1].text);
+    foreach (Pin pin in pins)
+      pin.GetComponent<Rigidbody>().velocity = Vector3.zero;
+    Host.Run("wait 5");
+    Assert.Equal("2", Find<ScoreDisplay>().rollTexts[1].text);
   }
 
   [Fact]

@@ -147,6 +147,6 @@ public class DragLaunch : MonoBehaviour
     dir *= Time.deltaTime;
     if (Mathf.Abs(ball.transform.position.x + dir.x) > 0.5f)
       return;
-    ball.transform.Translate(dir * 1f);
+    ball.transform.Translate(dir * 1f, Space.World);
   }
 }

@@ -29,8 +29,8 @@ public class PinCounter : MonoBehaviour
   {
     if (bowlMaster.IsBallOutOfPlay())
     {
-      UpdateDisplay();
       CheckStanding(); // this essentially keeps looping until ready for a new throw.
+      UpdateDisplay();
     }
   }
 
