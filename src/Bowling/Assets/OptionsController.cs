@@ -20,7 +20,7 @@ public class OptionsController : MonoBehaviour
     //previously saved, be it from the default values set earlier, to the last modification
     volumeSlider.value = PlayerPrefsManager.GetMasterVolume();
     difficultySlider.value = PlayerPrefsManager.GetDifficulty();
-    musicSlider.value = (float)PlayerPrefsManager.GetMusicKey();
+    musicSlider.value = PlayerPrefsManager.GetMusicKey();
     lastMusicChoice = (int)musicSlider.value;
 
   }
@@ -47,7 +47,7 @@ public class OptionsController : MonoBehaviour
     PlayerPrefsManager.SetDefault();
     volumeSlider.value = PlayerPrefsManager.GetMasterVolume();
     difficultySlider.value = PlayerPrefsManager.GetDifficulty();
-    musicSlider.value = (float)PlayerPrefsManager.GetMusicKey();
+    musicSlider.value = PlayerPrefsManager.GetMusicKey();
   }
 
   //This is the function that saves the options when you click the save options button.

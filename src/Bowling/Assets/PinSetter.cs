@@ -113,7 +113,7 @@ public class PinSetter : MonoBehaviour
     pinCounter.Reset();
     foreach (Pin pin in pinLayout.GetComponentsInChildren<Pin>())
     {
-      Pin np = (Pin) Instantiate(pin, pinSpot.transform);
+      Instantiate(pin, pinSpot.transform);
     }
 
     //calls the lower pins function after 0.5 seconds, i.e. 
