@@ -102,9 +102,9 @@ public class DragLaunch : MonoBehaviour
     float dragDuration = endTime - startTime;
     //As y increases, time decreases.
     //The change in X is scaled by the lane width and the drag duration.
-    float absX = (dragEnd.x - dragStart.x) / laneWidth * maxSpeedX / dragDuration;
-    float absY = 0.5f * (dragEnd.y - dragStart.y) / dragDuration;
-    dir = new Vector3(Mathf.Clamp(absX, -maxSpeedX, maxSpeedX), 0f, Mathf.Clamp(absY, minSpeedZ, maxSpeedZ));
+    float speedX = (dragEnd.x - dragStart.x) / laneWidth * maxSpeedX / dragDuration;
+    float speedZ = 0.5f * (dragEnd.y - dragStart.y) / dragDuration;
+    dir = new Vector3(Mathf.Clamp(speedX, -maxSpeedX, maxSpeedX), 0f, Mathf.Clamp(speedZ, minSpeedZ, maxSpeedZ));
     ball.Launch(dir);
     Time.timeScale = 0.5f;
   }
@@ -147,6 +147,6 @@ public class DragLaunch : MonoBehaviour
     dir *= Time.deltaTime;
     if (Mathf.Abs(ball.transform.position.x + dir.x) > 0.5f)
       return;
-    ball.transform.Translate(dir * 1f, Space.World);
+    ball.transform.Translate(dir, Space.World);
   }
 }

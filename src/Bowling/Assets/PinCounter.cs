@@ -78,27 +78,26 @@ public class PinCounter : MonoBehaviour
     //Get the number of Standing Pins
     int standing = CountStanding();
     //let us know how many pins fell
-    int fallenPin = lastSettledCount - standing;
+    int fallenPins = lastSettledCount - standing;
     lastSettledCount = standing;
     //Reset The Standing Count
     lastStandingCount = -1;
     //Set the pinSetter color back to green.
     pinSetter.SetPinSetterStatusColor("green");
-    bowlMaster.Bowl(fallenPin);
+    bowlMaster.Bowl(fallenPins);
   }
 
   public int CountStanding()
   {
     //This function essentially loops through all of the pins and counts how many standing
     //returns total tally in the end.  
-    int standingCount = 0, down = 0;
+    int standingCount = 0;
     steadyPins = 0;
-    foreach (Pin pins in FindObjectsOfType<Pin>())
+    foreach (Pin pin in FindObjectsOfType<Pin>())
     {
-      down++;
-      if (pins && pins.IsStanding()) standingCount++;
+      if (pin && pin.IsStanding()) standingCount++;
       //also counts the steady pins
-      if (pins && pins.IsSteady()) steadyPins++;
+      if (pin && pin.IsSteady()) steadyPins++;
     }
     return standingCount;
   }
