@@ -54,10 +54,10 @@ public class BowlMaster : MonoBehaviour
     ActionMaster.Action nextAction = ActionMaster.NextAction(pinsKnockedDown);
     pinSetter.PerformAction(nextAction);    
     scoreDisplay.FillRollCard(pinsKnockedDown);    
-    int i = 0;
+    int total = 0;
     foreach(int score in ScoreMaster.ScoreFrames(pinsKnockedDown))
-      i += score;
-    GameManager.SetScore(i);
+      total += score;
+    GameManager.SetScore(total);
 
     if (nextAction == ActionMaster.Action.EndGame)
     {

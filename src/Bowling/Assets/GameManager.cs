@@ -83,9 +83,9 @@ public class GameManager : MonoBehaviour
     totalScore = 0;
   }
 
-  public static void SetScore(int sc)
+  public static void SetScore(int score)
   {
-    totalScore = sc;
+    totalScore = score;
   }
 
   public static int GetScore()

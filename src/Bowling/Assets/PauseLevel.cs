@@ -4,7 +4,7 @@ public class PauseLevel : MonoBehaviour
 {
   private bool isPaused = false;
   private GameObject pausePanel;
-  private GameObject ButtonDisplay;
+  private GameObject buttonDisplay;
 
   void Start()
   {
@@ -14,9 +14,9 @@ public class PauseLevel : MonoBehaviour
     }
     pausePanel.SetActive(false);
     
-    if (!ButtonDisplay)
+    if (!buttonDisplay)
     {
-      ButtonDisplay = GameObject.Find("Buttons");
+      buttonDisplay = GameObject.Find("Buttons");
     }
   }
   void OnMouseDown()
@@ -31,6 +31,6 @@ public class PauseLevel : MonoBehaviour
       Time.timeScale = 1f;
     }
     pausePanel.SetActive(isPaused);
-    ButtonDisplay.SetActive(!isPaused);
+    buttonDisplay.SetActive(!isPaused);
   }
 }

@@ -33,14 +33,14 @@ public class Pin : MonoBehaviour
   //If the pin has been knocked over, then we will return false.
   public bool IsStanding()
   {
-    Vector3 d = transform.rotation.eulerAngles;
-    float r1 = Mathf.Abs(d.x);
-    float r2 = Mathf.Abs(d.z);
-    if (r1 > 180)
-      r1 = Mathf.Abs(360.0f - r1);
-    if (r2 > 180)
-      r2 = Mathf.Abs(360.0f - r2);
-    if (r1 < standingAngle && r2 < standingAngle)
+    Vector3 angles = transform.rotation.eulerAngles;
+    float tiltX = Mathf.Abs(angles.x);
+    float tiltZ = Mathf.Abs(angles.z);
+    if (tiltX > 180)
+      tiltX = Mathf.Abs(360.0f - tiltX);
+    if (tiltZ > 180)
+      tiltZ = Mathf.Abs(360.0f - tiltZ);
+    if (tiltX < standingAngle && tiltZ < standingAngle)
     {
       return true;
     }
