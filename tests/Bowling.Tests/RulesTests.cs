@@ -8,7 +8,7 @@ using Action = ActionMaster.Action;
 //The engine stand-in is one static world: the tests take turns in it
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-//The ten-pin rules and the settings that the jobs rest on
+//The ten-pin rules and the settings that the game rests on
 public class RulesTests
 {
   //Nine open frames of 1 and 1, then the given balls

@@ -7,12 +7,12 @@ using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
 
-//One test a job, through the scenes as the example builds and runs them
-public class JobsTests
+//The game as a player meets it, through the scenes as the example builds and runs them
+public class GameTests
 {
   readonly StringWriter output = new StringWriter();
 
-  public JobsTests()
+  public GameTests()
   {
     //A fresh run of the game, as a new process would have it
     typeof(GameManager).GetField("gameStarted", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
